@@ -1,0 +1,9 @@
+namespace Card.Interfaces
+{
+    public interface ILocalFileStorage
+    {
+        void SaveText(string filename, string text);
+
+        string LoadText(string filename);
+    }
+}

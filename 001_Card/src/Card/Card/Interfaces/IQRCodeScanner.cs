@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Card.Interfaces
+{
+    public interface IQRCodeScanner
+    {
+        Task<string> ScanAsync();
+    }
+}
