@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using System.IO;
 using static System.Environment;
 
+[assembly: Dependency(typeof(Card.Droid.Code.LocalFileStorage))]
+
 namespace Card.Droid.Code
 {
     public class LocalFileStorage : ILocalFileStorage

@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using ZXing.Mobile;
 using ZXing;
 
+[assembly: Dependency(typeof(Card.Droid.Code.QRCodeScanner_android))]
+
 namespace Card.Droid.Code
 {
     public class QRCodeScanner_android : Java.Lang.Object, IQRCodeScanner

@@ -22,6 +22,7 @@ namespace Card.ContentPages
             LogoutButton.Clicked += (sender, e) => {
 
                 localStorage.SaveText("setting.txt", string.Empty);
+                GlobalVariables.APISecretCode = null;
                 
             };
 
@@ -55,6 +56,7 @@ namespace Card.ContentPages
             {
                 Children = 
                 {
+                    LogoutButton,
                     new Label {
                         Text = " REWARD CARD SYSTEM ",
                         Font = Font.SystemFontOfSize(50),

@@ -45,6 +45,7 @@ namespace Card.ContentPages
                 {
                     CustomerDTO _newCustomer = new CustomerDTO() 
                     { 
+                        AccountNumber = CardEntry.Text,
                         FirstName = FirstNameEntry.Text,
                         LastName = LastNameEntry.Text,
                         Phone = PhoneEntry.Text,

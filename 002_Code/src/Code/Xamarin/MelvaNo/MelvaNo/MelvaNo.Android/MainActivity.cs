@@ -2,11 +2,8 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 using System.CodeDom.Compiler;
-using Android.Content.Res;
 using Xamarin.Forms;
 
 namespace Card.Droid
