@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Card.Helpers;
 using Card.Models;
 using Xunit;
@@ -23,9 +24,7 @@ namespace Card.Tests
         [Fact]
         public void Scan_FillsTheCardEntryWithTheCodeTheCameraSees()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             session.Tap("CUSTOMER INFO");
 
             Assert.DoesNotContain("Code Scanned", session.Tap("SCAN"));
@@ -62,9 +61,7 @@ namespace Card.Tests
         [Fact]
         public void Logout_ForgetsTheUserAndTheProvider()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             session.Step("back");
             session.Tap("LOGOUT");
             Assert.Equal(string.Empty, File.ReadAllText(session.SettingFile));
@@ -74,9 +71,7 @@ namespace Card.Tests
         [Fact]
         public void NewCard_IssuesTheTypedCardNumber_OrANewOneWhenLeftEmpty()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             Assert.Equal(Card, session.IssueCard("Ann", "Lee", "555-0100", Card));
             Assert.Contains("** Successfully Submitted: New card # " + Card + " issued to Ann Lee [close]", session.Screen);
             Assert.Contains("== MENU ==", session.Screen);
@@ -87,9 +82,7 @@ namespace Card.Tests
         [Fact]
         public void Reload_AddsToTheBalance()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             string card = session.IssueCard("Ann", "Lee", "555-0100");
             string screen = session.Transact("RELOAD CARD", "Reload amount", "SUBMIT RELOAD", card, "50");
             Assert.Contains("** Transaction Status: Card # " + card + " reloaded with 50.00: balance 50.00 [OK]", screen);
@@ -99,9 +92,7 @@ namespace Card.Tests
         [Fact]
         public void Redeem_TakesFromTheBalance()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             string card = session.IssueCard("Ann", "Lee", "555-0100");
             session.Transact("RELOAD CARD", "Reload amount", "SUBMIT RELOAD", card, "50");
             string screen = session.Transact("REDEEM CARD", "Redeem amount", "SUBMIT REDEEM", card, "20.50");
@@ -111,9 +102,7 @@ namespace Card.Tests
         [Fact]
         public void RewardPoints_GiveOnePointPerWholeDollar()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             string card = session.IssueCard("Ann", "Lee", "555-0100");
             session.Transact("REWARD POINTS", "Purchase amount", "SUBMIT PURCHASE", card, "12.75");
             string screen = session.Transact("REWARD POINTS", "Purchase amount", "SUBMIT PURCHASE", card, "3.99");
@@ -123,9 +112,7 @@ namespace Card.Tests
         [Fact]
         public void CustomerInfo_ListsByCardOrSharedPhone_AndViewDetailsShowsTheTransactions()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             string ann = session.IssueCard("Ann", "Lee", "555-0100");
             string bob = session.IssueCard("Bob", "Lee", "555-0100");
             session.Transact("RELOAD CARD", "Reload amount", "SUBMIT RELOAD", ann, "50");
@@ -162,10 +149,10 @@ namespace Card.Tests
         }
 
         [Fact]
-        public void Register_RefusesATakenUsername()
+        public async Task Register_RefusesATakenUsername()
         {
             using var session = new Session();
-            Assert.Contains("name='username'", new HttpClient().GetStringAsync(session.Url + "/Account/Register").Result);
+            Assert.Contains("name='username'", await new HttpClient().GetStringAsync(session.Url + "/Account/Register"));
             Assert.Equal(HttpStatusCode.OK, session.Register("ann", "secret").StatusCode);
             Assert.Equal(HttpStatusCode.Conflict, session.Register("ann", "other").StatusCode);
             Assert.Contains("** Login Failed", session.LogIn("ann", "other"));
@@ -174,9 +161,7 @@ namespace Card.Tests
         [Fact]
         public void NewCard_RefusesACardNumberInUseOrNotOf16Digits()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             session.IssueCard("Ann", "Lee", "555-0100", Card);
             Assert.Equal(string.Empty, session.IssueCard("Bob", "Lee", "555-0100", Card));
             Assert.Contains("** Submission Failed: Request failed: 409 Conflict. Card # " + Card + " is already in use Please try again", session.Screen);
@@ -190,9 +175,7 @@ namespace Card.Tests
         [Fact]
         public void Redeem_OverTheBalance_IsRefusedAndChangesNothing()
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             string card = session.IssueCard("Ann", "Lee", "555-0100");
             session.Transact("RELOAD CARD", "Reload amount", "SUBMIT RELOAD", card, "10");
             string screen = session.Transact("REDEEM CARD", "Redeem amount", "SUBMIT REDEEM", card, "25");
@@ -210,9 +193,7 @@ namespace Card.Tests
         [InlineData("CUSTOMER INFO", "GET CUSTOMER INFO", "Scan card or Enter phone #")]
         public void AMissingCardNumberOrAmount_GivesDataRequired(string menuButton, string submitButton, string cardEntry)
         {
-            using var session = new Session();
-            session.Register("ann", "secret");
-            session.LogIn();
+            using var session = Session.LoggedIn();
             session.Tap(menuButton);
             Assert.Contains("** Data Required", session.Tap(submitButton));
             if (menuButton != "CUSTOMER INFO")

@@ -69,6 +69,15 @@ namespace Card.Tests
             return new HttpClient().PostAsync(Url + "/Account/Register", form).Result;
         }
 
+        /// <summary>A session whose user "ann" has registered and logged in: MENU shows.</summary>
+        public static Session LoggedIn()
+        {
+            var session = new Session();
+            session.Register("ann", "secret");
+            session.LogIn();
+            return session;
+        }
+
         public string LogIn(string username = "ann", string password = "secret")
         {
             Tap("CONTINUE");
