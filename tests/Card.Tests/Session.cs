@@ -32,7 +32,7 @@ namespace Card.Tests
             File.WriteAllText(SettingFile, Url);
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("CAMERA_IMAGE", null);
-            GlobalVariables.APISecretCode = null;
+            GlobalVariables.APISecretCode = null; // a new start of the app knows no user yet
             phone = new Phone(new StringReader(actionSheetAnswers), output);
             phone.Launch();
             Screen = output.ToString();
