@@ -114,8 +114,9 @@ namespace CardServer
 
             api.MapPost("/rewardpoints", (TransactionDTO t) => Transact(t, t.Amount, card =>
             {
-                card.Point += (int)Math.Floor(t.Amount);
-                return $"Card # {card.AccountNumber} earned {(int)Math.Floor(t.Amount)} points: {card.Point} points";
+                int points = (int)Math.Floor(t.Amount);
+                card.Point += points;
+                return $"Card # {card.AccountNumber} earned {points} points: {card.Point} points";
             }));
 
             return app;
