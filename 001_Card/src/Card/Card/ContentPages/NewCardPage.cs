@@ -103,7 +103,7 @@ namespace Card.ContentPages
                     {
                         Children =
                         {
-                            LineSpacer,
+                            new Label() { HeightRequest = 40 },
                             AddressEntry,
                             Address2Entry,
                             CityEntry,
