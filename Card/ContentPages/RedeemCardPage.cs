@@ -33,11 +33,11 @@ namespace Card.ContentPages
 
             QRCodeScannerButton.Clicked += async (sender, e) =>
             {
-                string cdoe = await Card.Helpers.QRCodeHelper.QRCodeScanner();
-                if (!string.IsNullOrEmpty(cdoe))
+                string code = await QRCodeHelper.QRCodeScanner();
+                if (!string.IsNullOrEmpty(code))
                 {
-                    await DisplayAlert("Code Scanned", " Card # : " + cdoe, "OK");
-                    CardEntry.Text = cdoe;
+                    await DisplayAlert("Code Scanned", " Card # : " + code, "OK");
+                    CardEntry.Text = code;
                 }
             };
 
