@@ -47,7 +47,7 @@ namespace Card.ContentPages
 
             };
 
-            var PhoneButton = new Button()
+            var GetCustomerInfoButton = new Button()
             {
                 Text = " GET CUSTOMER INFO ",
                 BorderWidth = 1,
@@ -59,26 +59,26 @@ namespace Card.ContentPages
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
 
-            PhoneButton.Clicked += async (sender, e) => {
+            GetCustomerInfoButton.Clicked += async (sender, e) => {
 
                 if (!String.IsNullOrEmpty(CardEntry.Text))
                 {
                     DomainService services = new DomainService();
 
-                    List<CustomerDTO> customer = null;
+                    List<CustomerDTO> customers = null;
 
                     if (CardEntry.Text.Length == 16)
                     {
-                        customer = services.GetCustomerByCardId(CardEntry.Text);
+                        customers = services.GetCustomerByCardId(CardEntry.Text);
                     }
                     else
                     {
-                        customer = services.GetCustomerByPhone(CardEntry.Text);
+                        customers = services.GetCustomerByPhone(CardEntry.Text);
                     }
 
-                    if (customer != null)
+                    if (customers != null)
                     {
-                        ShowCustomerList(customer);
+                        ShowCustomerList(customers);
                     }
                 }
                 else
@@ -99,7 +99,7 @@ namespace Card.ContentPages
                     label,
                     CardEntry,
                     ScanButton,
-                    PhoneButton,
+                    GetCustomerInfoButton,
 
                 }
             };
@@ -156,11 +156,11 @@ namespace Card.ContentPages
 
                     };
                     
-                    var emtyStack = new Label { HeightRequest = 20 };
+                    var spacer = new Label { HeightRequest = 20 };
 
                     stackLayout.Children.Add(lblCustomer);
                     stackLayout.Children.Add(btnDetail);
-                    stackLayout.Children.Add(emtyStack);
+                    stackLayout.Children.Add(spacer);
                 }
             }
 

@@ -29,10 +29,10 @@ namespace Card.ContentPages
 
                     };
 
-                    var emtyStack = new Label { HeightRequest = 20 };
+                    var spacer = new Label { HeightRequest = 20 };
 
                     transStack.Children.Add(lblTransaction);
-                    transStack.Children.Add(emtyStack);
+                    transStack.Children.Add(spacer);
                 }
             }
 
