@@ -41,7 +41,7 @@ namespace Card.ContentPages
                 VerticalOptions = LayoutOptions.CenterAndExpand,
             };
 
-            BtnSubmissionOfNewCard.Clicked += async (c, e) =>
+            BtnSubmissionOfNewCard.Clicked += async (sender, e) =>
                 {
                     CustomerDTO _newCustomer = new CustomerDTO() 
                     { 

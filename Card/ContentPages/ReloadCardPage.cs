@@ -57,10 +57,10 @@ namespace Card.ContentPages
 
             BtnSubmitReload.Clicked +=async (sender, e) =>
             {
-                decimal _amount = new decimal(0);
+                decimal _amount = 0;
                 decimal.TryParse(AmountEntry.Text, out _amount);
 
-                if (!string.IsNullOrEmpty(CardEntry.Text) && _amount > new decimal(0))
+                if (!string.IsNullOrEmpty(CardEntry.Text) && _amount > 0)
                 {
                     var _newTransaction = new TransactionDTO()
                     {
